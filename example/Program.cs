@@ -37,7 +37,7 @@ public static class Program
         }
     }
 
-    static bool Run(string[] words)
+    public static bool Run(string[] words)
     {
         GameObject target = words.Length > 1 ? Engine.Find(words[1]) : null;
         switch (words[0])
