@@ -114,6 +114,7 @@ public class MenuTests : GameTest
         Assert.Same(longClip, title.musicSource.clip);
 
         title.PlayASound(shortClip);
+        Assert.True(title.soundSource.isPlaying);
         title.PlayASound(longClip);
         Engine.Advance(3f);
         Assert.False(title.soundSource.isPlaying);
