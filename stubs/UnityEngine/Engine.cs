@@ -91,13 +91,16 @@ namespace UnityEngine
             }
             foreach (PendingInvoke invoke in invokes.ToArray())
             {
-                if (invoke.due <= time + 1e-6 && invokes.Contains(invoke))
+                if (invoke.due <= time + 1e-6)
                 {
                     if (invoke.repeatRate < 0)
                     {
                         invokes.Remove(invoke);
                     }
-                    invoke.due += invoke.repeatRate;
+                    else
+                    {
+                        invoke.due += invoke.repeatRate;
+                    }
                     Call(invoke.owner, invoke.method);
                 }
             }

@@ -126,12 +126,9 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             T found = gameObject.GetComponent<T>();
-            foreach (Transform child in transform.children)
+            for (int i = 0; found == null && i < transform.children.Count; i++)
             {
-                if (found == null)
-                {
-                    found = child.GetComponentInChildren<T>();
-                }
+                found = transform.children[i].GetComponentInChildren<T>();
             }
             return found;
         }
