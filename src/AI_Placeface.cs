@@ -141,6 +141,7 @@ public class AI_Placeface : MonoBehaviour
         if (controller.camerasOpen)
         {
             controller.camerasOpen = false;
+            controller.nc.powerDrainRate -= 0.05f;
             controller.monitorUi.SetActive(false);
             controller.cameraUi.SetActive(false);
         }
