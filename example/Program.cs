@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -17,7 +18,10 @@ public static class Program
         Scenes.Register();
         // Unity keeps PlayerPrefs between runs of a game; here they live in the user's home folder.
         PlayerPrefs.UseFile(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".nightshift-prefs"));
-        Engine.LoadFirstScene(args.Length > 0 ? args[0] : "MainMenu");
+        // --mobile runs the game as a phone build does, --demo as the demo build; a scene name may follow.
+        Application.isMobilePlatform = args.Contains("--mobile");
+        Scenes.demo = args.Contains("--demo");
+        Engine.LoadFirstScene(args.FirstOrDefault(a => !a.StartsWith("--")) ?? "MainMenu");
 
         string line;
         while (!Application.quitCalled && (line = Console.ReadLine()) != null)
@@ -30,7 +34,7 @@ public static class Program
                     Console.WriteLine("unknown command or object: " + line);
                 }
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is TargetInvocationException)
             {
                 Console.WriteLine("unknown command or object: " + line);
             }
@@ -59,12 +63,25 @@ public static class Program
                 }
                 return target != null;
             case "button":
-                return target != null && PressButton(target, words[2], string.Join(" ", words.Skip(3)));
+                // A hidden button can't be pressed either.
+                if (target != null && target.activeInHierarchy)
+                {
+                    return PressButton(target, words[2], string.Join(" ", words.Skip(3)));
+                }
+                return target != null;
             case "select":
-                target.GetComponent<TMP_Dropdown>().value = int.Parse(words[2]);
-                return true;
+                TMP_Dropdown dropdown = target?.GetComponent<TMP_Dropdown>();
+                if (dropdown != null)
+                {
+                    dropdown.value = int.Parse(words[2]);
+                }
+                return dropdown != null;
             case "type":
-                TMP_InputField field = target.GetComponent<TMP_InputField>();
+                TMP_InputField field = target?.GetComponent<TMP_InputField>();
+                if (field == null)
+                {
+                    return false;
+                }
                 foreach (char ch in string.Join(" ", words.Skip(2)))
                 {
                     string text = field.text;
@@ -85,10 +102,16 @@ public static class Program
         return false;
     }
 
-    // What a UI button's On Click does: the public method of one of the object's scripts.
+    // What a UI button's On Click does: the public method of the script it targets, one of the
+    // button's own, else its nearest parent's, else the first in the scene that has it.
     static bool PressButton(GameObject target, string methodName, string argument)
     {
-        foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
+        List<MonoBehaviour> scripts = new List<MonoBehaviour>();
+        for (Transform t = target.transform; t != null; t = t.parent)
+        {
+            scripts.AddRange(t.gameObject.GetComponents<MonoBehaviour>());
+        }
+        foreach (MonoBehaviour script in scripts.Concat(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()))
         {
             MethodInfo method = script.GetType().GetMethod(methodName);
             if (method != null)
@@ -106,7 +129,8 @@ public static class Program
     {
         if (type == typeof(AudioClip))
         {
-            return script.GetType().GetFields().Select(f => f.GetValue(script)).OfType<AudioClip[]>().SelectMany(c => c).First(c => c.name == argument);
+            return script.GetType().GetFields().Select(f => f.GetValue(script)).OfType<AudioClip[]>().SelectMany(c => c).FirstOrDefault(c => c.name == argument)
+                ?? throw new ArgumentException("no clip " + argument);
         }
         return Convert.ChangeType(argument, type, CultureInfo.InvariantCulture);
     }

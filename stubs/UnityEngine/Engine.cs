@@ -121,18 +121,21 @@ namespace UnityEngine
 
         internal static void Load(string name)
         {
-            // Every object of the old scene goes, with its coroutines and pending Invokes.
+            // A scene that isn't in the build isn't loaded: the current one stays, as in Unity.
             pendingScene = null;
+            if (!builders.TryGetValue(name, out Action build))
+            {
+                Print("scene " + name + " is not in the build");
+                return;
+            }
+            // Every object of the old scene goes, with its coroutines and pending Invokes.
             objects.Clear();
             scripts.Clear();
             coroutines.Clear();
             invokes.Clear();
             activeScene = name;
             Print("scene " + name);
-            if (builders.TryGetValue(name, out Action build))
-            {
-                build();
-            }
+            build();
             // The new scene has started before the player can act on it.
             StartScripts();
         }

@@ -19,6 +19,12 @@ namespace UnityEngine
         {
             return Engine.Find<T>();
         }
+
+        // Every such component of the active objects, in the order they were made.
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<T>()).ToArray();
+        }
     }
 
     public class GameObject : Object
