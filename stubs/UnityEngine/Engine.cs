@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 
@@ -152,17 +153,10 @@ namespace UnityEngine
             }
         }
 
-        internal static T Find<T>() where T : Object
+        // Every such component of the active objects, in the order they were made.
+        internal static IEnumerable<T> FindAll<T>() where T : Object
         {
-            foreach (GameObject o in objects)
-            {
-                T found = o.activeInHierarchy ? o.GetComponent<T>() : null;
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>());
         }
 
         internal static void Print(string line)

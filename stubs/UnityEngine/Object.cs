@@ -12,18 +12,17 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return Engine.Find<T>();
+            return Engine.FindAll<T>().FirstOrDefault();
         }
 
         public static T FindAnyObjectByType<T>() where T : Object
         {
-            return Engine.Find<T>();
+            return Engine.FindAll<T>().FirstOrDefault();
         }
 
-        // Every such component of the active objects, in the order they were made.
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<T>()).ToArray();
+            return Engine.FindAll<T>().ToArray();
         }
     }
 
