@@ -105,7 +105,7 @@ public class AI_Beans : MonoBehaviour
                             StartCoroutine(ShootGum(false));
                         }
                     }
-                    else
+                    else if (!doGumAttack)
                     {
                         if (PlayerPrefs.GetString("Setting_SoundCues") == "On")
                         {

@@ -181,6 +181,7 @@ public class AI_GottaSweep : MonoBehaviour
         attackingPlayer = false;
         movingToOffice = false;
         atOffice = false;
+        CancelInvoke("DeactivateIndicator");
         sweepIndicator.SetActive(true);
         sweepAnimator.SetBool("MoveToOffice", false);
         moveTime = Random.Range(minWaitTimes[aiLevel], maxWaitTimes[aiLevel]);

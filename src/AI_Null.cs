@@ -125,6 +125,7 @@ public class AI_Null : MonoBehaviour
                 nullAi.soundSource.PlayOneShot(nullAppearSound);
             }
 
+            stealClock = true;
             StartCoroutine(AppearInOffice());
         }
 

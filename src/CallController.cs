@@ -27,8 +27,8 @@ public class CallController : MonoBehaviour
 
     void CheckIfRequirementsMet()
     {
-        // On the PlusSchool map nothing here runs, so phoneCallActive stays true and the mute
-        // button still appears.
+        // No call plays on the PlusSchool map or a custom night, so the call ends at once and its
+        // mute button goes.
         if (nightController.nightSetup.currentMap != NightShiftMaps.PlusSchool)
         {
             if (nightController.currentNight < 6)
@@ -37,8 +37,12 @@ public class CallController : MonoBehaviour
             }
             else
             {
-                phoneCallActive = false;
+                EndCall();
             }
+        }
+        else
+        {
+            EndCall();
         }
     }
 

@@ -26,7 +26,7 @@ public class DoorButton : MonoBehaviour
 
     private void OnMouseDown()
     {
-        if (canUseDoor == true)
+        if (canUseDoor == true && Time.timeScale != 0)
         {
             UseDoor();
         }

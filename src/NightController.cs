@@ -388,7 +388,10 @@ public class NightController : MonoBehaviour
 
         // Tints the gum screen with the ambient colour set just before, so it must run after
         // RenderSettings.ambientLight is changed.
-        nightSetup.beans.beansGumScreen.GetComponent<RawImage>().color = RenderSettings.ambientLight;
+        if (nightSetup.beans != null)
+        {
+            nightSetup.beans.beansGumScreen.GetComponent<RawImage>().color = RenderSettings.ambientLight;
+        }
     }
 
     void ShutOffSystems()

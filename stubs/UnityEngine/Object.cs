@@ -196,6 +196,11 @@ namespace UnityEngine
         {
             Engine.invokes.Add(new Engine.PendingInvoke { owner = this, method = methodName, due = Engine.time + time, repeatRate = repeatRate });
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+        }
     }
 
     public class ScriptableObject : Object
