@@ -107,7 +107,7 @@ public class AI_GoldenBaldi : MonoBehaviour
             {
                 // Unlike the other timers, this one is not scaled by moveSpeed, so the reaction
                 // window is the same real time on every aggression setting.
-                timeBeforeAttack -= 1 * Time.deltaTime / 1;
+                timeBeforeAttack -= 1 * Time.deltaTime;
 
                 // The reset check runs before the game-over check. Raising the cameras before the
                 // timer ends always rescues the player. Once the timer has ended, the player has

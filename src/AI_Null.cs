@@ -168,8 +168,6 @@ public class AI_Null : MonoBehaviour
 
     private void SetNULLBack()
     {
-        var controller = FindObjectOfType<CameraController>();
-
         // Steps back one path entry. Stepping back from the first entry returns it to -1, off the
         // cameras, so the next move starts again at movementPath[0].
         nullAi.currentPathId -= 1;

@@ -162,9 +162,9 @@ public class AI_Principal : MonoBehaviour
 
     public void ResetCameraPrincipals()
     {
-        foreach (GameObject or in pottAi.characterOnCameras)
+        foreach (GameObject go in pottAi.characterOnCameras)
         {
-            or.SetActive(false);
+            go.SetActive(false);
         }
     }
 

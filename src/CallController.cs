@@ -65,12 +65,12 @@ public class CallController : MonoBehaviour
     void StartCall()
     {
         // Night n plays callClips[n - 1], so callClips needs an entry for each of nights 1 to 5.
-        callSource.clip = callClips[(nightController.currentNight - 1)];
+        callSource.clip = callClips[nightController.currentNight - 1];
         callSource.Play();
         tapePlayer.sprite = tapePlayerSprites[1];
         // Ends the call when the clip finishes; EndCall does nothing if the player already muted
         // it.
-        Invoke("EndCall", callClips[(nightController.currentNight - 1)].length);
+        Invoke("EndCall", callClips[nightController.currentNight - 1].length);
     }
 
     public void EndCall()

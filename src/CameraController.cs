@@ -115,7 +115,7 @@ public class CameraController : MonoBehaviour
                 }
             }
 
-            locationNameText.text = locationNames[newCamId].ToString();
+            locationNameText.text = locationNames[newCamId];
             if (playCameraSound == true)
             {
                 soundSource.PlayOneShot(soundClips[0]);
