@@ -382,7 +382,7 @@ public class NightController : MonoBehaviour
             // only the rest of the office overlays are hidden.
             if (!obj.name.StartsWith("Gum") && !obj.name.StartsWith("ShadowBaldi"))
             {
-                obj.gameObject.SetActive(false);
+                obj.SetActive(false);
             }
         }
 
